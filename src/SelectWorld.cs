@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public class SelectWorld : MonoBehaviour, IPointerUpHandler
+{
+    public SelectWorld()
+    {
+    }
+    /// <summary>
+    /// On release, saves the parent object's name as the chosen world.
+    /// </summary>
+    public void World()
+    {
+        PPSerialization.Save("nowWorld", transform.parent.gameObject.name);
+    }
+
+    public void OnPointerUp(PointerEventData eventdata)
+    {
+        World();
+        return;
+    }
+}

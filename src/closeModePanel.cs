@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty Unity component.
+/// </summary>
+public class closeModePanel : MonoBehaviour {
+
+	void Start () {
+	}
+	
+	void Update () {
+	
+	}
+}

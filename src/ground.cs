@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class ground : MonoBehaviour
+{
+    public Transform target;
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // The player is looked up only once; y stays 0 so only x and z follow.
+        if (target == null)
+            target = GameObject.FindGameObjectWithTag("Player").transform;
+        transform.position = new Vector3(target.position.x, 0, target.position.z);
+    }
+}
