@@ -1,6 +1,3 @@
-using data;
-using DG.Tweening;
-using Spine.Unity;
 using System.Diagnostics.Tracing;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
