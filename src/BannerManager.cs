@@ -22,6 +22,8 @@ public class BannerManager : MonoBehaviour {
 	void Start () {
 	}
 	public void CheckState () {
+		EnoughGold = UserInformation.money >= 100;
+		AdSave = MainMenuVariables.AdWatched;
 	}
 	/// <summary>
 	/// Later checks overwrite earlier ones, so the order of these blocks decides which BannerState

@@ -643,7 +643,7 @@ public class ChangeMode2 : MonoBehaviour, IPointerDownHandler
         }
         AnswerSheet.Add(100);
         if (stageCount < UnlockPattern[0]) normalTile();
-        walkCount = walkCount;
+        walkCount ++;
         // Resets the straight-run count so the forced-turn limit starts over after every turn.
         lineCount = 0;
         normalCount = 0;

@@ -36,6 +36,6 @@ public class FXspeaker : MonoBehaviour
 
     }
     public void actionsound() {
-
+        GetComponent<SoundManager>().MakeSound(1,1f);
     }
 }

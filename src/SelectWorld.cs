@@ -8,11 +8,11 @@ public class SelectWorld : MonoBehaviour, IPointerUpHandler
     {
     }
     /// <summary>
-    /// On release, saves the parent object's name as the chosen world.
+    /// On release, saves the parent object's name, parsed as the world number, as the chosen world.
     /// </summary>
     public void World()
     {
-        PPSerialization.Save("nowWorld", transform.parent.gameObject.name);
+        PPSerialization.Save("nowWorld", int.Parse(transform.parent.gameObject.name));
     }
 
     public void OnPointerUp(PointerEventData eventdata)

@@ -2730,6 +2730,7 @@ public class StageMaker : MonoBehaviour
             water.transform.position = Vector3.Lerp(water.transform.position, new Vector3(player.transform.position.x, yes, player.transform.position.z), 0.1f);
             if (player.transform.position.y < water.transform.position.y - 0.5f)
             {
+                myGM.dead = true;
                 StartCoroutine(DelayGameOver(0));
             }
             else
@@ -2758,6 +2759,7 @@ public class StageMaker : MonoBehaviour
             water.transform.position = Vector3.Lerp(water.transform.position, new Vector3(water.transform.position.x, yes, water.transform.position.z), 0.3f);
             if (player.transform.position.y < water.transform.position.y - 0.5f)
             {
+                myGM.dead = true;
                 StartCoroutine(DelayGameOver(0));
             }
             else

@@ -93,6 +93,7 @@ public class turntable : MonoBehaviour {
         while (rot + 20 > anchorList[lkk] & lkk < anchorList.Count - 1) lkk++;
         TableRb.angularDrag = 0.1f;
         Debug.Log("ITEM NUMBER " + lkk.ToString());
+        prizeF(itemList[lkk]);
 
         // Setting "play" resumes play-time counting in surveyManager.
         MainMenuVariables.MenuState = "play";
