@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
+using System.Globalization;
 using System.Runtime.Serialization;
 using UnityEngine;
 using Xunit;
@@ -9,17 +9,29 @@ using Xunit;
 
 public class LaunchTests
 {
-    static string NewDataPath()
+    [Fact]
+    public void FirstStartWritesDefaultsThatTheNextStartReadsBack()
     {
-        string path = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-        Host.Reset(path);
-        return path;
+        CultureInfo system = CultureInfo.CurrentUICulture;
+        CultureInfo.CurrentUICulture = new CultureInfo("fr-FR");
+        string data = Game.Start();
+        CultureInfo.CurrentUICulture = system;
+        Assert.Equal("French", UserInformation.language);
+        Assert.Equal(0, (int)PPSerialization.Load("worldProgress"));
+        Assert.Equal(heartManager.maxHearts, (float)PPSerialization.Load("hearts"));
+        Assert.Equal(1, surveyManager.TimesOpened);
+        UserInformation.money = 0;
+        PPSerialization.Save("money", 250);
+        Game.Start(data);
+        Assert.Equal(250, UserInformation.money);
+        Assert.Equal(2, surveyManager.TimesOpened);
+        Game.NoExceptions();
     }
 
     [Fact]
     public void SavedValuesRoundTripAndTheBinderRefusesOtherTypes()
     {
-        NewDataPath();
+        Game.Start();
         PPSerialization.Save("ints", new[] { 3, -1 });
         PPSerialization.Save("names", new List<string> { "chicken" });
         Assert.Equal(new[] { 3, -1 }, (int[])PPSerialization.Load("ints"));
