@@ -11,12 +11,15 @@ static class Program
     static void Main(string[] args)
     {
         if (args.Length > 0) Host.Reset(args[0]);
-        Host.SceneLoaded += name => Console.WriteLine("scene: " + name);
+        // A player sees a scene only after its first frame, so a freshly loaded scene runs one before the next command.
+        bool loaded = false;
+        Host.SceneLoaded += name => { Console.WriteLine("scene: " + name); loaded = true; };
         Scenes.Register();
         Host.Load(0);
         string line;
         while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
         {
+            if (loaded) { loaded = false; Host.Step(); }
             string[] cmd = line.Trim().Split(' ', 2);
             string arg = cmd.Length > 1 ? cmd[1].Trim() : "";
             switch (cmd[0])
