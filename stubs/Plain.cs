@@ -9,14 +9,13 @@ namespace UnityEngine
 {
     public class Rigidbody : Component
     {
-        public float mass = 1f;
         public Vector3 velocity, angularVelocity;
         public float drag, angularDrag = 0.05f, maxAngularVelocity = 7f;
         public bool useGravity = true;
 
-        // Forces act for one frame on a body of this mass (its inertia taken as the mass too).
-        public void AddForce(Vector3 force) { velocity += force * (Time.deltaTime / mass); }
-        public void AddTorque(Vector3 torque) { angularVelocity += torque * (Time.deltaTime / mass); }
+        // Forces act for one frame on a body of unit mass and inertia.
+        public void AddForce(Vector3 force) { velocity += force * Time.deltaTime; }
+        public void AddTorque(Vector3 torque) { angularVelocity += torque * Time.deltaTime; }
         public void AddRelativeTorque(Vector3 torque) { AddTorque(transform.rotation * torque); }
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
         {
@@ -74,7 +73,7 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public EmissionModule emission { get { return new EmissionModule(this); } }
-        public float emissionRate = 10f;
+        internal float emissionRate = 10f;
         public struct EmissionModule
         {
             readonly ParticleSystem system;
@@ -103,11 +102,9 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture;
-        public Rect rect;
-        public Vector2 pivot;
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
         {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot };
+            return new Sprite { texture = texture };
         }
     }
 
@@ -144,10 +141,10 @@ namespace UnityEngine
 
     public class AndroidJavaObject
     {
-        public readonly string className;
-        public readonly Dictionary<string, object> fields = new Dictionary<string, object>();
-        public readonly Dictionary<string, object> extras = new Dictionary<string, object>();
-        public readonly List<string> calls = new List<string>();
+        readonly string className;
+        readonly Dictionary<string, object> fields = new Dictionary<string, object>();
+        readonly Dictionary<string, object> extras = new Dictionary<string, object>();
+        readonly List<string> calls = new List<string>();
 
         public AndroidJavaObject(string className, params object[] args) { this.className = className; Record("new", args); }
 

@@ -19,12 +19,12 @@ namespace UnityEngine
         // Allocated on first use, so a large texture that is only resized costs nothing.
         byte[] Pixels { get { return rgba ?? (rgba = new byte[width * height * 4]); } }
 
-        public Color GetPixel(int x, int y)
+        internal Color GetPixel(int x, int y)
         {
             int i = (y * width + x) * 4;
             return new Color(Pixels[i] / 255f, Pixels[i + 1] / 255f, Pixels[i + 2] / 255f, Pixels[i + 3] / 255f);
         }
-        public void SetPixel(int x, int y, Color c)
+        internal void SetPixel(int x, int y, Color c)
         {
             int i = (y * width + x) * 4;
             Pixels[i] = (byte)Mathf.RoundToInt(Mathf.Clamp01(c.r) * 255f);
