@@ -23,11 +23,7 @@ public static class Scenes
         GameObject go = GameObject.Find(nameOrPath);
         if (go == null) return false;
         Host.Tap(go);
-        if (Bindings.TryGetValue(go, out Action action))
-        {
-            try { action(); }
-            catch (Exception e) { Debug.Log("Exception: " + e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
-        }
+        if (Bindings.TryGetValue(go, out Action action)) Host.Guard(action);
         return true;
     }
 
