@@ -90,7 +90,7 @@ namespace UnityEngine
     }
 
     public class Texture : Object { }
-    public enum TextureFormat { ARGB32 = 5, RGBA32 = 4 }
+    public enum TextureFormat { ARGB32 = 5 }
 
     public class RenderTexture : Texture
     {
