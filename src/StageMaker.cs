@@ -88,13 +88,10 @@ public class StageMaker : MonoBehaviour
             // world's map prefab; loadedStage is 0-based, so stage index loadedStage+1 is loaded
             // next. Missing data here throws a null reference.
             List<int> ttt = new List<int>(Resources.Load<GameObject>("MapData/mapdata" + worldNumber).transform.Find(worldNumber + "-" + (loadedStage + 1)).GetComponent<MapData>().AnswerSheet);
+            // AnswerSheetLength gets one entry per stage, removed on that stage's goal.
+            AnswerSheetLength.Add(ttt.Count);
             foreach (int nnn in ttt)
             {
-                // AnswerSheetLength gets one entry per answer code, each holding the whole stage's
-                // count, so index 0 stays that stage's length until the entries ahead of it are
-                // removed. Removing a single entry on a goal leaves the rest of that stage's
-                // copies in front.
-                AnswerSheetLength.Add(ttt.Count);
                 AnswerSheet.Add(nnn);
             }
             loadedStage++;
@@ -2142,9 +2139,8 @@ public class StageMaker : MonoBehaviour
                     CGP.transform.Find("Popup_Star/stars/star" + i).GetChild(2).gameObject.SetActive(false);
                 }
                 int t100 = Mathf.RoundToInt(GameTime * 100);
-                // The time is shown as whole and hundredths, but hundredths below 10 lose their
-                // leading zero: 12.05 s prints "12.5".
-                CGP.transform.Find("Popup_Star/RecordText").GetComponent<Text>().text = (t100 / 100).ToString() + "." + (t100 % 100) + "초";
+                // The time is shown as whole and two-digit hundredths: 12.05 s prints "12.05".
+                CGP.transform.Find("Popup_Star/RecordText").GetComponent<Text>().text = (t100 / 100).ToString() + "." + (t100 % 100).ToString("00") + "초";
                 CGP.transform.Find("Popup_Star/StageText").GetComponent<Text>().text = "스테이지 " + (worldNumber + 1) + "-" + (lastStage[worldNumber] + 1);
                 GameTime = 0f;
 
@@ -2152,7 +2148,6 @@ public class StageMaker : MonoBehaviour
                 {
                     AnswerSheetLength.RemoveAt(0);
                 }
-                resetTimervalue();
                 RealStart = false;
                 MainMenuVariables.MenuState = "play";
                 keys = GameObject.Find("UI").transform.Find("Keys").gameObject;
@@ -2168,6 +2163,8 @@ public class StageMaker : MonoBehaviour
                 lastStage[worldNumber]++;
                 stageHeight.RemoveAt(0);
                 PPSerialization.Save("lastStage" + worldNumber, lastStage[worldNumber]);
+                resetTimervalue();
+                AddHearts();
                 stage++;
                 skinopened = 0;
 
@@ -2204,6 +2201,8 @@ public class StageMaker : MonoBehaviour
                         {
                             oneadd = true;
                             UserInformation.character.Add(worldcharacter1[0]);
+                            PPSerialization.Save("character", UserInformation.character);
+                            characterGetPopup.SetActive(true);
                         }
                         worldcharacter1.RemoveAt(0);
                     }

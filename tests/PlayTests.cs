@@ -251,8 +251,6 @@ public class PlayTests
         Assert.Equal(3, Saved<int>("Medal0-9"));
         float time = Saved<float>("TimeRecord0-9");
         Assert.Equal(LevelData(0, 9).Count / time, Saved<float>("CpsRecord0-9"), 3);
-        int t100 = Mathf.RoundToInt(time * 100);
-        Assert.Equal(t100 / 100 + "." + t100 % 100 + "초", Txt("UI/CGP/Popup_Star/RecordText"));
         Assert.Equal("스테이지 1-10", Txt("UI/CGP/Popup_Star/StageText"));
         Assert.All(Enumerable.Range(0, 3), i => Assert.False(On("UI/CGP/Popup_Star/stars/star" + i + "/missing")));
         Assert.False(On("UI/Keys"));
@@ -262,14 +260,19 @@ public class PlayTests
         Assert.All(Enumerable.Range(1, 3), m => Assert.False(StageBtn(1, 9).Find("cover" + m).gameObject.activeSelf));
         Assert.True(StageBtn(1, 10).Find("shadow").gameObject.activeSelf);         // the next stage opens
         Assert.Equal("진도:   10/100", Txt("Canvas/Panel_Story/world1/btn/btn/Text_level"));
-        Assert.Contains("frog", UserInformation.character);                        // stage 10: a character
+        Assert.Contains("frog", Saved<List<string>>("character"));                 // stage 10: a character
+        Assert.True(On("UI/Popup_Character"));
         Assert.True(On("UI/Popup_World2") && !At("Canvas/Panel_Story/world2/lock").gameObject.activeSelf);
         Assert.Equal(1, Saved<int>("worldProgress"));
 
         Game.Tap("Btn_Next");
         Assert.True(On("UI/Keys") && !sm.CGP.activeSelf);
+        int length = LevelData(0, 10).Count;                 // the next stage is rated by its own length
+        Assert.Equal(length / 7, sm.TimeLimit3);
+        Assert.Equal((sm.maxLife * 4 + length) / Mathf.Max(1, sm.ClickPerSec[10]), sm.MaxinumGameTime, 4);
         Clear(sm);
         Assert.Equal("스테이지 1-11", Txt("UI/CGP/Popup_Star/StageText"));
+        Assert.Equal(length / Saved<float>("TimeRecord0-10"), Saved<float>("CpsRecord0-10"), 3);
         Assert.True(On("UI/Popup_Arcade") && Saved<bool>("scoreModeOpened"));
         Assert.False(At("Canvas/Panel_Arcade/arcade/lock").gameObject.activeSelf);
         float record = Saved<float>("TimeRecord0-10");
@@ -282,6 +285,8 @@ public class PlayTests
         Game.Tap("Btn_Start");
         Until(sm, () => { Host.Wait(0.05f); return sm.CGP.activeSelf; });
         Assert.Equal(record, Saved<float>("TimeRecord0-10"));  // only a better time is kept
+        Game.Start(Application.persistentDataPath);
+        Assert.Contains("frog", UserInformation.character);
 
         sm = Reach(2, 9);
         Clear(sm);
@@ -441,6 +446,7 @@ public class PlayTests
 
     // Medals by average taps per second against the stage's target (world 2 stage 0: 4.2, so more than 6.2 for
     // three, more than 5.2 for two); the slider loses its stars at TimeLimit3 = 60/7 and TimeLimit2 = 60/6 whole seconds.
+// The popup shows the time with two-digit hundredths (11.00 s at six frames a tap).
     [Theory]
     [InlineData(1, 3)] [InlineData(5, 3)] [InlineData(6, 2)] [InlineData(7, 1)]
     public void Rule_MedalsByTapsPerSecondAndTheStarSlider(int frames, int medals)
@@ -451,6 +457,7 @@ public class PlayTests
         Assert.Equal(medals, Saved<int>("Medal1-0"));
         Assert.Equal(3 - medals, Enumerable.Range(0, 3).Count(i => On("UI/CGP/Popup_Star/stars/star" + i + "/missing")));
         float time = Saved<float>("TimeRecord1-0");
+        Assert.Equal(time.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + "초", Txt("UI/CGP/Popup_Star/RecordText"));
         Assert.Equal(time > 8, At("UI/Keys/StarSlider/cover1").gameObject.activeSelf);
         Assert.Equal(time > 10, At("UI/Keys/StarSlider/cover2").gameObject.activeSelf);
         Assert.Equal(time > sm.MaxinumGameTime, At("UI/Keys/StarSlider/cover3").gameObject.activeSelf);
