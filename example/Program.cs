@@ -39,6 +39,8 @@ static class Program
         }
     }
 
+    static string clipboard;
+
     static void Show()
     {
         GM gm = GameObject.Find("GM")?.GetComponent<GM>();
@@ -49,6 +51,7 @@ static class Program
         Console.WriteLine();
         var texts = Host.Objects.Where(go => go.activeInHierarchy && go.GetComponent<Text>() != null && go.GetComponent<Text>().text != "");
         Console.WriteLine("  texts: " + string.Join(" | ", texts.Select(go => go.name + "=" + go.GetComponent<Text>().text)));
+        if (UniPasteBoard.Clipboard != clipboard) Console.WriteLine("  clipboard: " + (clipboard = UniPasteBoard.Clipboard));
         if (!player) return;
         Vector3 p = player.transform.position, dir = sm.positionAdder;
         var ahead = Host.Objects.Where(go => go.activeInHierarchy && go != player && go.transform.parent == null

@@ -186,7 +186,14 @@ public class ButtonManager : MonoBehaviour
 
     public void BuyWorldNew()
     {
+        UserInformation.worldProgress = Mathf.Max(UserInformation.worldProgress, int.Parse(MainMenuVariables.BuyingWorld));
 
+        UserInformation.money = UserInformation.money - MainMenuVariables.BuyingAmount;
+
+        PPSerialization.Save("money", UserInformation.money);
+        PPSerialization.Save("worldProgress", UserInformation.worldProgress);
+
+        LoadScene("giant");
     }
     /// <summary>
     /// Takes a flat 100 coins and records no character.

@@ -201,7 +201,7 @@ public class surveyManager : MonoBehaviour {
             ss += ("*,InfScore");
             for (int i = 0; i < 300; i++)
             {
-                float s = PPSerialization.floatLoad("InfScore" + i.ToString());
+                int s = PPSerialization.intLoad("InfScore" + i.ToString());
                 ss += ("," + s.ToString());
             }
         }

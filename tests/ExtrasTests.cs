@@ -86,9 +86,9 @@ public class ExtrasTests
     }
 
     [Fact]
-    public void Job10_ShopPopupsBuyACharacterAndHeartsRefill()
+    public void Job10_ShopPopupsBuyAWorldAndACharacterAndHeartsRefill()
     {
-        Restart(d => { PPSerialization.Save("money", 250); PPSerialization.Save("hearts", 3f); });
+        string data = Restart(d => { PPSerialization.Save("money", 500); PPSerialization.Save("hearts", 3f); });
         Assert.Equal("3/10", Txt("Hearts"));
         Assert.Equal("+5", Txt("HeartPlus"));
         Game.Tap("Btn_HeartAd");
@@ -100,20 +100,29 @@ public class ExtrasTests
         Assert.Equal("300", Txt("Canvas/Popup_BuyWorld/Amount"));
         Game.Tap("Canvas/Popup_BuyWorld/Btn_Yes");
         Assert.False(On("Canvas/Popup_BuyWorld"));
+        Assert.Equal(200, (int)PPSerialization.Load("money"));
+        Assert.Equal(1, (int)PPSerialization.Load("worldProgress"));
+        Until(() => Host.Scene == "giant" && !On("Canvas/Panel_Shop"), 120);
+        Game.Start(data);
+        Game.Tap("Btn_Shop");
         Game.Tap("Canvas/Panel_Shop/2/select");
         Assert.Equal(2, (int)PPSerialization.Load("nowWorld"));
         Game.Tap("Canvas/Panel_Shop/frog/buy");
         Assert.Equal("frog", Txt("Canvas/Popup_BuyChar/Name"));
         Assert.Equal("100", Txt("Canvas/Popup_BuyChar/Amount"));
         Game.Tap("Canvas/Popup_BuyChar/Btn_Yes");
-        Assert.Equal(150, (int)PPSerialization.Load("money"));
+        Assert.Equal(100, (int)PPSerialization.Load("money"));
         Assert.Equal("frog", (string)PPSerialization.Load("nowCharacter"));
         Assert.Equal(new[] { "GIRAFFE", "frog" }, (System.Collections.Generic.List<string>)PPSerialization.Load("character"));
         Until(() => Host.Scene == "giant" && !On("Canvas/Panel_Shop"), 120);
-        Assert.Equal(150, UserInformation.money);
+        Assert.Equal(100, UserInformation.money);
         Assert.Equal("frog", UserInformation.nowCharacter);
         Game.Tap("Btn_HeartFull");
         Assert.Equal("10/10", Txt("Hearts"));
+        Game.Start(data);
+        Game.Tap("Btn_Story");
+        Assert.True(On("Canvas/Panel_Story/world2") && !On("Canvas/Panel_Story/world2/lock"));
+        Assert.True(On("Canvas/Panel_Story/world3/lock"));
         Game.NoExceptions();
     }
 
@@ -215,7 +224,7 @@ public class ExtrasTests
     [Fact]
     public void Job13_PlayTimeAdTimerPauseAndReturnAndTheExports()
     {
-        Restart(d => PPSerialization.Save("AdTimer", 139.5f));
+        Restart(d => { PPSerialization.Save("AdTimer", 139.5f); PPSerialization.Save("scoreModeOpened", true); });
         Assert.Equal(2, surveyManager.TimesOpened);
         StageMaker sm = Game.EnterStage(1, 0);
         Host.Wait(1);
@@ -255,6 +264,21 @@ public class ExtrasTests
         Assert.Equal(new[] { "*", "star", "0" }, stages.Take(3));
         Assert.Equal("1", stages[Array.IndexOf(stages, "playone") + 1]);
         Assert.Equal(1 + 6 * 301 + 5, stages.Length);
+
+        Game.Tap("Btn_Close");                                // an endless game after that export, then again
+        Game.Tap("Btn_Score");
+        Game.Tap("arcade");
+        Host.Wait(3);
+        sm = Game.Stage;
+        Game.Tap("Btn_Start");
+        for (int i = 0; i < 3; i++) Game.Step(sm);
+        Lose(sm);
+        Assert.Equal(3, PPSerialization.intLoad("InfScore0"));
+        Game.Tap("UI/Panel_GameOver/Btn_Home");
+        Game.Tap("Btn_Settings");
+        Game.Tap("Btn_Export");
+        stages = UniPasteBoard.Clipboard.Split(',');
+        Assert.Equal(new[] { "3", "0" }, stages.Skip(Array.IndexOf(stages, "InfScore") + 1).Take(2));
         Game.NoExceptions();
     }
 
@@ -319,7 +343,7 @@ public class ExtrasTests
     }
 
     [Fact]
-    public void HeartsAreCappedAtTheMaximumOnLoadAndOnAnAdRefill()
+    public void HeartsAreCappedAtTheMaximumOnLoadAndOnAnAdRefillAndAStageClearAddsOne()
     {
         foreach (var (saved, shown, refilled) in new[] { (12f, "10/10", 10f), (8f, "8/10", 10f), (5f, "5/10", 10f) })
         {
@@ -328,6 +352,13 @@ public class ExtrasTests
             Game.Tap("Btn_HeartAd");
             Assert.Equal(refilled, (float)PPSerialization.Load("hearts"));
             Assert.Equal(refilled + "/10", Txt("Hearts"));
+        }
+        foreach (var (saved, cleared) in new[] { (0f, 1f), (9.5f, 10f) })
+        {
+            Restart(d => PPSerialization.Save("hearts", saved));
+            StageMaker sm = Game.EnterStage(1, 0);
+            for (int i = 0; i < 400 && !sm.CGP.activeSelf; i++) Game.Step(sm);
+            Assert.Equal(cleared, (float)PPSerialization.Load("hearts"));
         }
         Game.NoExceptions();
     }
