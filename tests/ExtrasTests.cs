@@ -357,7 +357,7 @@ public class ExtrasTests
         {
             Restart(d => PPSerialization.Save("hearts", saved));
             StageMaker sm = Game.EnterStage(1, 0);
-            for (int i = 0; i < 400 && !sm.CGP.activeSelf; i++) Game.Step(sm);
+            Game.Clear(sm);
             Assert.Equal(cleared, (float)PPSerialization.Load("hearts"));
         }
         Game.NoExceptions();

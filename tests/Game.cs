@@ -36,5 +36,12 @@ static class Game
     // The right key for the next answer: left where the answer sheet wants true, right where it wants false.
     public static void Step(StageMaker sm) { Key(sm.BoolSheet[0] ? KeyCode.LeftArrow : KeyCode.RightArrow); }
 
+    // Right keys, one a frame, until the stage-clear popup shows.
+    public static void Clear(StageMaker sm)
+    {
+        for (int i = 0; i < 400 && !sm.CGP.activeSelf; i++) Step(sm);
+        Assert.True(sm.CGP.activeSelf);
+    }
+
     public static void NoExceptions() { Assert.DoesNotContain(Host.Log, line => line.StartsWith("Exception")); }
 }

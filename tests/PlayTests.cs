@@ -40,7 +40,6 @@ public class PlayTests
         for (int i = 0; i < max && !done(); i++) Game.Step(sm);
         Assert.True(done());
     }
-    static void Clear(StageMaker sm) { Until(sm, () => sm.CGP.activeSelf); }
     static List<int> LevelData(int world, int stage)
     {
         return Resources.Load<GameObject>("MapData/mapdata" + world).transform.Find(world + "-" + stage).GetComponent<MapData>().AnswerSheet;
@@ -189,7 +188,7 @@ public class PlayTests
             Assert.Equal(w - 1, sm.worldNumber);
             Assert.Equal(LevelData(w - 1, 0), sm.AnswerSheet.Take(LevelData(w - 1, 0).Count));
             Assert.Equal(w == 3, GameObject.Find("Directional Light") == null);   // world 3 is dark
-            Clear(sm);
+            Game.Clear(sm);
             Assert.Equal(1, Saved<int>("lastStage" + (w - 1)));
             Game.NoExceptions();
         }
@@ -247,7 +246,7 @@ public class PlayTests
     public void Job5_ClearingStagesSavesRecordsAndUnlocksWorldsScoreModeAndCharacters()
     {
         StageMaker sm = Reach(1, 9);
-        Clear(sm);
+        Game.Clear(sm);
         Assert.Equal(3, Saved<int>("Medal0-9"));
         float time = Saved<float>("TimeRecord0-9");
         Assert.Equal(LevelData(0, 9).Count / time, Saved<float>("CpsRecord0-9"), 3);
@@ -270,7 +269,7 @@ public class PlayTests
         int length = LevelData(0, 10).Count;                 // the next stage is rated by its own length
         Assert.Equal(length / 7, sm.TimeLimit3);
         Assert.Equal((sm.maxLife * 4 + length) / Mathf.Max(1, sm.ClickPerSec[10]), sm.MaxinumGameTime, 4);
-        Clear(sm);
+        Game.Clear(sm);
         Assert.Equal("스테이지 1-11", Txt("UI/CGP/Popup_Star/StageText"));
         Assert.Equal(length / Saved<float>("TimeRecord0-10"), Saved<float>("CpsRecord0-10"), 3);
         Assert.True(On("UI/Popup_Arcade") && Saved<bool>("scoreModeOpened"));
@@ -289,7 +288,7 @@ public class PlayTests
         Assert.Contains("frog", UserInformation.character);
 
         sm = Reach(2, 9);
-        Clear(sm);
+        Game.Clear(sm);
         Assert.True(On("UI/Popup_World3"));
         Assert.Equal(2, Saved<int>("worldProgress"));
         Game.NoExceptions();
@@ -478,7 +477,7 @@ public class PlayTests
             PPSerialization.Save("TrialHistory0-" + (stage - 1), before);
             PPSerialization.Save("TrialHistory0-" + (stage - 2), beforeThat);
         });
-        Clear(sm);
+        Game.Clear(sm);
         Assert.Equal(next, Saved<float>("AdjConst0-" + (stage + 1)), 4);
     }
 
