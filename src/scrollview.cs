@@ -64,9 +64,8 @@ public class scrollview : MonoBehaviour, IPointerDownHandler, IPointerUpHandler 
     }
     void MoveScrollVeiw()
     {
-        // Sets a positive offset while LerpToSelected targets the negative one, so on enable the
-        // view starts mirrored and then eases back.
-        scrollView.transform.localPosition = new Vector3(selected * DISTANCE, 0, 0);
+        // Places the view on the selected item, at the offset LerpToSelected targets.
+        scrollView.transform.localPosition = new Vector3(-1 * selected * DISTANCE, 0, 0);
     }
     void FindSelected()
     {

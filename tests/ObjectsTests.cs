@@ -130,6 +130,10 @@ public class ObjectsTests
         Host.Step(); Near(V(-182, 0), view.localPosition);
         Assert.Equal(0f, rect.velocity.sqrMagnitude);
         Host.Wait(2f); Near(V(-200, 0), view.localPosition, 0.01f);
+        // Closed and opened again, it stays on that item.
+        scroll.gameObject.SetActive(false); scroll.gameObject.SetActive(true);
+        Host.Step(); Near(V(-200, 0), view.localPosition, 0.01f);
+        Assert.Equal(2f, scroll.selected);
         NoExceptions();
     }
 

@@ -445,7 +445,7 @@ public class PlayTests
 
     // Medals by average taps per second against the stage's target (world 2 stage 0: 4.2, so more than 6.2 for
     // three, more than 5.2 for two); the slider loses its stars at TimeLimit3 = 60/7 and TimeLimit2 = 60/6 whole seconds.
-// The popup shows the time with two-digit hundredths (11.00 s at six frames a tap).
+    // The popup shows the time with two-digit hundredths (11.00 s at six frames a tap).
     [Theory]
     [InlineData(1, 3)] [InlineData(5, 3)] [InlineData(6, 2)] [InlineData(7, 1)]
     public void Rule_MedalsByTapsPerSecondAndTheStarSlider(int frames, int medals)
