@@ -121,6 +121,7 @@ public class BannerManager : MonoBehaviour {
 		switch (BannerState) {
 		case 1:
 			if (UserInformation.money >= 100) {
+				BannerState = 3;
 			} else {
 				BannerState = 1;
 			}
@@ -130,7 +131,7 @@ public class BannerManager : MonoBehaviour {
 			if (UserInformation.money >= 100) {
 				BannerState = 3;
 			} else {
-				BannerState = 3;
+				BannerState = 1;
 			}
 			break;
 		

@@ -25,14 +25,15 @@ public class ButtonManager : MonoBehaviour
 
 
     /// <summary>
-    /// Applies the saved mute state: a greyed button and zero listener volume. Mute() must keep the
-    /// flag, colour, sprite and volume in step.
+    /// Applies the saved mute state: a greyed button, the muted sprite and zero listener volume.
+    /// Mute() must keep the flag, colour, sprite and volume in step.
     /// </summary>
     void Start()
     {
         if (UserInformation.mute == true)
         {
             mutebtn.GetComponent<Image>().color = new Color(0.7f, 0.7f, 0.7f);
+            muteSprite.GetComponent<Image>().sprite = muted;
             AudioListener.volume = 0.0f;
         }
         else

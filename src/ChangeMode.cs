@@ -612,7 +612,6 @@ public class ChangeMode : MonoBehaviour, IPointerDownHandler {
     /// </summary>
     void obstacleTile(int howmany){
         for(int i = 0;i < howmany;i ++){
-        walkCount ++;
             AnswerSheet.Add(102);
             AnswerSheet.Add(0);
         }

@@ -596,7 +596,6 @@ public class ChangeMode2 : MonoBehaviour, IPointerDownHandler
     {
         for (int i = 0; i < howmany; i++)
         {
-            walkCount++;
             AnswerSheet.Add(102);
             AnswerSheet.Add(0);
         }

@@ -33,15 +33,14 @@ public class GoWhere : MonoBehaviour {
             {
                 lastspeed = nowspeed;
                 lastZ = nowZ;
-                // Quaternion z is sin(angle/2), not degrees; Degreelimit/180 roughly matches it
-                // for small angles.
+                // Quaternion z is sin(angle/2), so the limit in degrees is turned into the same form.
                 nowZ = GetComponent<Transform>().localRotation.z;
                 nowspeed = nowZ - lastZ;
                 danger = Mathf.Abs(nowZ);
                 // Its result, accel, is worked out but nothing here reads it.
                 CheckAdvanced();
                 Check();
-                if (danger > Degreelimit/180)
+                if (danger > Mathf.Sin(Degreelimit * Mathf.Deg2Rad / 2))
                 {
                     doit();
                 }

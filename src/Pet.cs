@@ -22,6 +22,7 @@ public class Pet : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
+		if (player == null && GameObject.FindGameObjectWithTag("Player") == null) return;
 		if (player == null) player = GameObject.FindGameObjectWithTag("Player").transform;
 		if (Input.anyKeyDown)
 		{

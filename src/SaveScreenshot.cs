@@ -79,6 +79,12 @@ public class SaveScreenshot : MonoBehaviour
         }
         // ReadPixels reads whatever RenderTexture.active is, so this must be set first.
         RenderTexture.active = _cameraWithRendTexture.targetTexture;
+        // The previous capture's texture and sprite are released before a new one is made.
+        if (newTexture != null)
+        {
+            Destroy(PolaroidSprite.GetComponent<Image>().sprite);
+            Destroy(newTexture);
+        }
         // The texture must be uncompressed for ReadPixels and EncodeToPNG to work.
         newTexture = new Texture2D(_cameraWithRendTexture.targetTexture.width, _cameraWithRendTexture.targetTexture.height, TextureFormat.ARGB32, false);
         newTexture.ReadPixels(new Rect(0, 0, _cameraWithRendTexture.targetTexture.width, _cameraWithRendTexture.targetTexture.height), 0, 0, false);

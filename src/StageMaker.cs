@@ -827,7 +827,7 @@ public class StageMaker : MonoBehaviour
         // answers that are built but not yet stepped on, and AnswerJudge decrements it. Stopping
         // while at most 4 answers remain lets multi-slot codes read ahead. Codes handled by an
         // empty case advance nothing, so reaching one at lastIdx loops forever.
-        while (tileList.Count < k & AnswerSheet.Count > 4)
+        while (tileList.Count < k & AnswerSheet.Count - lastIdx > 4)
         {
             // A previous flat or long piece lowered the path by one step. The next piece would
             // otherwise rise, so this lowers it again to keep the level.
@@ -2688,9 +2688,10 @@ public class StageMaker : MonoBehaviour
             nowWatergoal += gaugeSpeed * Time.deltaTime;
             water.transform.position = Vector3.Lerp(water.transform.position, new Vector3(player.transform.position.x, nowWatergoal, player.transform.position.z), 0.3f);
             // This method lets the water climb at a quarter of the stage rate. Game over starts
-            // once the water is half a unit above the player, and repeats every frame after that.
+            // once the water is half a unit above the player, and marks the player dead.
             if (water.transform.position.y > player.transform.position.y + 0.5f)
             {
+                myGM.dead = true;
                 StartCoroutine(DelayGameOver(0));
             }
         }

@@ -8,9 +8,10 @@ public class TextureAtlas : MonoBehaviour {
 
     public Texture2D[] atlasTextures;
     public Rect[] rects;
+    public Texture2D atlas;
     // Use this for initialization
     void Start () {
-        Texture2D tex = new Texture2D(8192, 8192);
-        rects = tex.PackTextures(atlasTextures, 2, 8192);
+        atlas = new Texture2D(8192, 8192);
+        rects = atlas.PackTextures(atlasTextures, 2, 8192);
     }
 }

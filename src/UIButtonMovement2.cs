@@ -17,7 +17,7 @@ public class UIButtonMovement2 : MonoBehaviour, IPointerDownHandler, IPointerUpH
 	float time;
 	float initScale;
 
-	Vector2 initScaleVec;
+	Vector3 initScaleVec;
 
 	bool returned;
 
@@ -85,7 +85,7 @@ public class UIButtonMovement2 : MonoBehaviour, IPointerDownHandler, IPointerUpH
 			// Each frame moves halfway to the target: a scale of 1 goes to 0.95, then 0.925.
 			shadow.transform.localScale = Vector3.Lerp(btn.transform.localScale, initScaleVec * shrinkScale, 0.5f);
 			btn.transform.localScale = shadow.transform.localScale;
-			shadow.transform.localPosition = Vector3.Lerp(shadow.transform.localPosition, initScaleVec, 0.5f);
+			shadow.transform.localPosition = Vector3.Lerp(shadow.transform.localPosition, initPos, 0.5f);
 		}
 	}
 

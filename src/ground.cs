@@ -12,7 +12,9 @@ public class ground : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // The player is looked up only once; y stays 0 so only x and z follow.
+        // The player is looked up until one is spawned; y stays 0 so only x and z follow.
+        if (target == null && GameObject.FindGameObjectWithTag("Player") == null)
+            return;
         if (target == null)
             target = GameObject.FindGameObjectWithTag("Player").transform;
         transform.position = new Vector3(target.position.x, 0, target.position.z);

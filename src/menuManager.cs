@@ -110,9 +110,7 @@ public class menuManager : MonoBehaviour {
                 } else {
                     if (PlayerPrefs.HasKey("lastStage"+i)) {
                         int[] bestStage = (int[])PPSerialization.Load("bestStage");
-                        // This branch adds 0.01, so bestStage 49 fills 0.50 while the text still
-                        // shows 50/100.
-                        storyPanel.transform.Find("world"+(i+1)).Find("btn/btn").Find("Slider").Find("Image (1)").GetComponent<Image>().fillAmount = 0.01f + bestStage[i] * 0.01f;
+                        storyPanel.transform.Find("world"+(i+1)).Find("btn/btn").Find("Slider").Find("Image (1)").GetComponent<Image>().fillAmount = bestStage[i] * 0.01f;
                         storyPanel.transform.Find("world" + (i + 1)).Find("btn/btn").Find("Text_level").GetComponent<Text>().text = "진도:   " + (bestStage[i] + 1).ToString() + "/100";
                     }
                 }

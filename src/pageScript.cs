@@ -43,8 +43,8 @@ public class pageScript : MonoBehaviour
             pages[i].transform.localPosition = new Vector2(i * 720, 0);
         }
         scorllview.transform.localPosition = new Vector2(-720*pageNumber, 0);
-        if (pageNumber == pages.Length - 1) rightArrow.SetActive(false);
-        if (pageNumber == 0) leftArrow.SetActive(false);
+        rightArrow.SetActive(pageNumber != pages.Length - 1);
+        leftArrow.SetActive(pageNumber != 0);
         ShowPage();
     }
 

@@ -44,8 +44,8 @@ public class ramdomMove : MonoBehaviour {
                 {
                     turn(0.2f);
                     anim.SetTrigger("walk");
-                    // Sets world-space velocity along +z whatever way the creature faces.
-                    rb.velocity = new Vector3(0, 0, 3);
+                    // Steps the way the creature faces.
+                    rb.velocity = tr.forward * 3;
                     // Relies on the controller holding at least three clips: clip 1 is timed as
                     // the walk and clip 2 as the action.
                     yield return new WaitForSeconds(anim.runtimeAnimatorController.animationClips[1].length/JumpLenght);

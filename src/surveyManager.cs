@@ -114,9 +114,10 @@ public class surveyManager : MonoBehaviour {
             comebackTime += 60 * System.DateTime.Now.Minute;
             comebackTime += System.DateTime.Now.Second;
 
-            // Coming back after more than 180 seconds counts as a new opening.
+            // Coming back after more than 180 seconds counts as a new opening, with its own play time.
             if (comebackTime - exitTime > 180f)
             {
+                playTime = 0;
                 TimesOpened=PPSerialization.intLoad("TimesOpened");
                 TimesOpened++;
                 PPSerialization.Save ("TimesOpened", TimesOpened);
@@ -130,6 +131,8 @@ public class surveyManager : MonoBehaviour {
 
     void OnApplicationPause(bool pauseStatus)
     {
+        // Only leaving is recorded; the resume call comes before the focus check above.
+        if (!pauseStatus) return;
         exitTime = 0;
         exitTime += 3600 * System.DateTime.Now.Hour;
         exitTime += 60 * System.DateTime.Now.Minute;

@@ -324,7 +324,7 @@ public class ExtrasTests
         }
         var replaced = new (int state, int money, bool noAds, int after)[]
         {
-            (1, 150, false, 1), (3, 0, false, 3), (5, 100, false, 3), (5, 100, true, 2), (5, 99, false, 5),
+            (1, 150, false, 3), (3, 0, false, 1), (5, 100, false, 3), (5, 100, true, 2), (5, 99, false, 5),
             (7, 100, false, 8), (7, 99, false, 7), (6, 150, false, 6), (2, 73, false, 2),
         };
         foreach (var r in replaced)
@@ -383,9 +383,11 @@ public class ExtrasTests
         int opened = surveyManager.TimesOpened;
         Host.SendToAll("OnApplicationPause", true);
         surveyManager.exitTime -= 600; // ten minutes away: the clock can't be moved, so the leaving time is moved back
+        Host.SendToAll("OnApplicationPause", false);          // a device resumes before it gives the focus back
         Host.SendToAll("OnApplicationFocus", true);
         Assert.Equal(opened + 1, surveyManager.TimesOpened);
         Assert.Equal(opened + 1, PPSerialization.intLoad("TimesOpened"));
+        Assert.Equal(0f, surveyManager.playTime);              // the new opening's play time starts afresh
         Host.SendToAll("OnApplicationFocus", true);
         Assert.Equal(opened + 1, surveyManager.TimesOpened);
         Game.NoExceptions();

@@ -99,13 +99,12 @@ public class ObjectsTests
         Assert.Same(on, Inner(panel));
         Host.Tap(panel.gameObject); Near(V(500, 0), panel.transform.localPosition);
 
-        // UIButtonMovement2: held two frames it shrinks halfway to 0.9 twice; leaving restores it. (initScaleVec is
-        // a Vector2, so the z scale is lost: x and y are compared.)
+        // UIButtonMovement2: held two frames it shrinks halfway to 0.9 twice; leaving restores it.
         Transform image = stage.transform.Find("Image"), shadow = stage.transform.Find("shadow");
         stage.OnPointerDown(null);
-        Steps(2); Near(V(0.925f, 0.925f), Vector3.Scale(image.localScale, V(1, 1)));
+        Steps(2); Near(Vector3.one * 0.925f, image.localScale);
         stage.OnPointerExit(null);
-        Host.Step(); Near(V(1, 1), image.localScale);
+        Host.Step(); Near(Vector3.one, image.localScale);
         Near(V(0, -5), shadow.localPosition);
 
         // UIButtonScript: the toggle acts two frames after release.
@@ -190,6 +189,8 @@ public class ObjectsTests
         Steps(79); Near(V(0, 0), Anchored(replay));
         Host.Step(); Near(V(0, -4), Anchored(replay));
         Steps(30); Near(V(0, -100), Anchored(replay));
+        replay.gameObject.SetActive(false); replay.gameObject.SetActive(true);
+        Steps(120); Near(V(0, -100), Anchored(replay));
 
         // ddi: a damped wobble of y against z; dddi restarts it from its first frame.
         var wobble = One<ddi>(d => d.transform.localScale = Vector3.one * 2f);
@@ -270,7 +271,7 @@ public class ObjectsTests
         Steps(100); Assert.True(balloon);
         Steps(25); Assert.False(balloon);
 
-        // ramdomMove: after a second a walker steps along +z, snapping to a quarter turn; an actor acts.
+        // ramdomMove: after a second a walker steps the way it faces, snapping to a quarter turn; an actor acts.
         Animator walker = null, actor = null;
         Scene(() =>
         {
@@ -287,8 +288,9 @@ public class ObjectsTests
         });
         Host.Wait(0.9f); Assert.Equal(2f, walker.speed);
         Assert.Empty(walker.triggers);
-        Host.Wait(0.5f); Assert.Contains("walk", walker.triggers);
-        Near(V(0, 0, 3), walker.GetComponent<Rigidbody>().velocity);
+        Host.Wait(0.2f); Assert.Contains("walk", walker.triggers);
+        Near(walker.transform.rotation * V(0, 0, 3), walker.GetComponent<Rigidbody>().velocity);   // still 30 degrees off the grid
+        Host.Wait(0.3f);
         float yaw = walker.transform.eulerAngles.y % 90f;
         Assert.True(yaw < 0.01f || yaw > 89.99f, "yaw " + walker.transform.eulerAngles.y);
         Assert.Equal(new[] { "action" }, actor.triggers.Distinct());
@@ -580,8 +582,9 @@ public class ObjectsTests
         Host.Step(); Near(V(0.25f, 0), a.transform.position);
         Near(V(0, 1), b.transform.position);
 
-        // TextureAtlas: two rects inside the atlas, shaped like their textures, not overlapping.
+        // TextureAtlas: two rects inside the kept atlas, sized like their textures, not overlapping.
         Rect[] r = atlas.rects;
+        Assert.Equal(64f, r[0].width * atlas.atlas.width, 3);
         Assert.Equal(2, r.Length);
         Assert.Equal(2f, r[0].width / r[0].height, 3);
         Assert.Equal(0.5f, r[1].width / r[1].height, 3);

@@ -560,6 +560,8 @@ public class PlayTests
         for (int i = 0; i < 20 && Scenes.Tap("Left"); i++) Host.Step();
         Assert.Equal(0, ps.pageNumber);
         Assert.True(On("Canvas/Stages1/Right"));
+        ps.gameObject.SetActive(false); ps.gameObject.SetActive(true);   // closed on page 0, reopened on page 2
+        Assert.True(On("Canvas/Stages1/Left") && On("Canvas/Stages1/Right"));
         Game.NoExceptions();
     }
 }
