@@ -22,8 +22,12 @@ public class Pet : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-		if (player == null && GameObject.FindGameObjectWithTag("Player") == null) return;
-		if (player == null) player = GameObject.FindGameObjectWithTag("Player").transform;
+		if (player == null)
+		{
+			GameObject found = GameObject.FindGameObjectWithTag("Player");
+			if (found == null) return;
+			player = found.transform;
+		}
 		if (Input.anyKeyDown)
 		{
 			Follow(player);

@@ -13,10 +13,12 @@ public class ground : MonoBehaviour
     void Update()
     {
         // The player is looked up until one is spawned; y stays 0 so only x and z follow.
-        if (target == null && GameObject.FindGameObjectWithTag("Player") == null)
-            return;
         if (target == null)
-            target = GameObject.FindGameObjectWithTag("Player").transform;
+        {
+            GameObject player = GameObject.FindGameObjectWithTag("Player");
+            if (player == null) return;
+            target = player.transform;
+        }
         transform.position = new Vector3(target.position.x, 0, target.position.z);
     }
 }
